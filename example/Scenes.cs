@@ -86,8 +86,11 @@ public static class Scenes
                 launcher.m_bulletPrefab = Engine.Prefab(bullet);
                 launcher.m_type = (arg == null) ? BulletSpec.TYPE.SHOT : Enum.Parse<BulletSpec.TYPE>(arg);
                 go.transform.localPosition = new Vector3(0.0f, 1.0f, 0.0f);
-                return Show(go, () => "bullets=" + Find<BulletController>().Length
-                    + string.Concat(Find<BulletController>().Select(b => " " + b.transform.parent.gameObject.name + b.transform.position)));
+                return Show(go, () =>
+                {
+                    BulletController[] bullets = Find<BulletController>();
+                    return "bullets=" + bullets.Length + string.Concat(bullets.Select(b => " " + b.transform.parent.gameObject.name + b.transform.position));
+                });
             }
 
         case "PauseTest":

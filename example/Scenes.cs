@@ -46,10 +46,10 @@ public static class Scenes
 
         case "CmnUvScroll":
             {
-                Material material = new Material();
-                go.AddComponent<Renderer>().sharedMaterial = material;
+                Renderer renderer = go.AddComponent<Renderer>();
+                renderer.sharedMaterial = new Material();
                 go.AddComponent<CmnUvScroll>();
-                return Show(go, () => "offset=" + material.GetTextureOffset("_MainTex"));
+                return Show(go, () => "offset=" + renderer.sharedMaterial.GetTextureOffset("_MainTex"));
             }
 
         case "CmnWindow":

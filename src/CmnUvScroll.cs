@@ -33,9 +33,9 @@ public class CmnUvScroll : MonoBehaviour
             // always lands on 0.
             m_ofs.x = Mathf.Repeat(m_ofs.x + m_uvShiftSize.x, 1.0f / m_uvShiftSize.x);
             m_ofs.y = Mathf.Repeat(m_ofs.y + m_uvShiftSize.y, 1.0f / m_uvShiftSize.y);
-            // sharedMaterial changes the material asset, so every renderer using it moves
-            // together.
-            m_renderer.sharedMaterial.SetTextureOffset("_MainTex", m_ofs);
+            // material gives this renderer its own copy on first use, so each instance scrolls on
+            // its own phase without moving the others.
+            m_renderer.material.SetTextureOffset("_MainTex", m_ofs);
 
             m_time = 0.0f;
         }

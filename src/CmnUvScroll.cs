@@ -29,10 +29,10 @@ public class CmnUvScroll : MonoBehaviour
         m_time += Time.deltaTime;
         if (m_time > m_spanTime )
         {
-            // Wraps at 1/shift. With 0.25, y runs 0.25, 0.5 … 3.75 and then back to 0. With 1.0, x
-            // always lands on 0.
-            m_ofs.x = Mathf.Repeat(m_ofs.x + m_uvShiftSize.x, 1.0f / m_uvShiftSize.x);
-            m_ofs.y = Mathf.Repeat(m_ofs.y + m_uvShiftSize.y, 1.0f / m_uvShiftSize.y);
+            // Wraps at 1, the width of the texture. With 0.25, y runs 0.25, 0.5, 0.75 and then back
+            // to 0. With 1.0 or 0, x always lands on 0.
+            m_ofs.x = Mathf.Repeat(m_ofs.x + m_uvShiftSize.x, 1.0f);
+            m_ofs.y = Mathf.Repeat(m_ofs.y + m_uvShiftSize.y, 1.0f);
             // material gives this renderer its own copy on first use, so each instance scrolls on
             // its own phase without moving the others.
             m_renderer.material.SetTextureOffset("_MainTex", m_ofs);

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -32,6 +33,11 @@ public class JobTests
     public void UvScrollStepsOnceASpan()
     {
         Assert.Equal("offset=(0.00, 0.25)", Frames.Run(Scenes.Build("CmnUvScroll"), Enumerable.Repeat("", 61).ToArray()));
+
+        // A zero shift keeps that axis still.
+        Func<string> scroll = Scenes.Build("CmnUvScroll");
+        typeof(CmnUvScroll).GetField("m_uvShiftSize", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Scenes.Find<CmnUvScroll>()[0], new Vector2(0.0f, 0.25f));
+        Assert.Equal("offset=(0.00, 0.25)", Frames.Run(scroll, Enumerable.Repeat("", 61).ToArray()));
     }
 
     [Fact]

@@ -24,8 +24,6 @@ public class CmnUvScroll : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-        float offset = Mathf.Repeat(Time.time * 0.2f, 1);
-
         m_time += Time.deltaTime;
         if (m_time > m_spanTime )
         {

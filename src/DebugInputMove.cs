@@ -12,7 +12,7 @@ public class DebugInputMove : MonoBehaviour
 
     void Awake()
     {
-        CmnConfig conifg = MonoSingleton<CmnConfig>.GetInstance();
+        MonoSingleton<CmnConfig>.GetInstance();
     }
 
     // Use this for initialization

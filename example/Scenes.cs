@@ -1,4 +1,4 @@
-// The jobs' scenes, built out of the project's classes as a Unity scene holds them: objects made
+// The scripts' scenes, built out of the project's classes as a Unity scene holds them: objects made
 // inactive, components added and their fields set, then activated. The example host and the tests both
 // run them.
 using System;

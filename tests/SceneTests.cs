@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class SceneTests
 {
     [Fact]
     public void BattleDebugMenuDecidesMockReplayAndExit()
